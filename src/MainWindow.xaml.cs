@@ -35,7 +35,7 @@ namespace talmerio
         private NavBar CNavBar;
         private QuickStart CQuickStart;
         private Automation CAutomation;
-        private Manual CManual;
+        private Controls.Manual CManual;
         private PresetCenter CPresetCenter;
         private PresetVeg CPresetVeg;
         private PresetTerrain CPresetTerrain;
@@ -147,6 +147,11 @@ namespace talmerio
                 InitTitleBar();
                 InitNavBar();
                 InitQuickStart();               
+                // The first start builds and seeds the database before anything reads it.
+                if (!System.IO.File.Exists(GetFolder() + "\\talmerio.db"))
+                {
+                    CreateDatabase();
+                }
                 // Settings, options and automation state are all loaded before any branch below
                 // reads GlobalSettings.InitialSetup, AutoUpdate or AutomationOn.
                 sSettings = new Functions.Settings();
@@ -963,6 +968,7 @@ namespace talmerio
                 CNavBar.GoOptions += new EventHandler(CNavBar_GoOptions);
                 CNavBar.GoSettings += new EventHandler(CNavBar_GoSettings);
                 CNavBar.GoEnh += new EventHandler(CNavBar_GoEnh);          
+                CNavBar.LoadData();
                 navbar.Children.Add(CNavBar);
             }
             catch (Exception Ex) { eErrorHandling = new ErrorHandling(); eErrorHandling.ErrorMessage("MainWindow.xaml.cs", "InitNavBar", Ex.ToString()); }
@@ -1046,7 +1052,7 @@ namespace talmerio
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             try
             {
-                CManual = new Manual();
+                CManual = new Controls.Manual();
                 CManual.Margin = new Thickness(0, 0, 0, 0);
                 CManual.LoadData();
                 CManual.GoManual += new EventHandler(CManual_GoManual);

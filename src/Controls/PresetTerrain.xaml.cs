@@ -273,18 +273,12 @@ namespace talmerio.Controls
             ShowTerrain(9, 12);
         }
 
-        /// <summary>
-        /// This handler shows 13..16 and is bound to GoPage4.
-        /// </summary>
-        private void CPager_GoPage4(object sender, EventArgs e)
+        private void CPager_GoPage3(object sender, EventArgs e)
         {
             ShowTerrain(13, 16);
         }
 
-        /// <summary>
-        /// This handler shows 17..20 and is bound to GoPage3.
-        /// </summary>
-        private void CPager_GoPage3(object sender, EventArgs e)
+        private void CPager_GoPage4(object sender, EventArgs e)
         {
             ShowTerrain(17, 20);
         }

@@ -227,6 +227,7 @@ namespace talmerio.Controls
                 // Defaults runs first so any setting GetSettings does not overwrite keeps a known
                 // value. If GetSettings fails partway, the page is left showing those defaults.
                 Defaults();
+                GetFrequency();
                 GetSettings();
             }
             catch (Exception ex)

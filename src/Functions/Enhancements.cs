@@ -117,7 +117,7 @@ namespace talmerio.Functions
             {
                 // Query values are appended without URL encoding, so an email holding '&' or '+'
                 // reaches the server altered.
-                string url = "https://api.example/accuseasonwebapi/api/ContentUpdates/GetContentUpdates?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId;
+                string url = GlobalSettings.ServiceUrl + "/accuseasonwebapi/api/ContentUpdates/GetContentUpdates?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId;
                 string? result = await client.GetStringAsync(url);
                 // Only the parsed JSON replaces the cached list. A JSON "null" body leaves the
                 // field null.
@@ -149,7 +149,7 @@ namespace talmerio.Functions
             {
                 // The content id is appended unencoded, like the account values, and must already
                 // be URL-safe.
-                string url = "https://api.example/accuseasonwebapi/api/ContentUpdates/GetContentFiles?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId + "&contentid=" + sContentId;
+                string url = GlobalSettings.ServiceUrl + "/accuseasonwebapi/api/ContentUpdates/GetContentFiles?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId + "&contentid=" + sContentId;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {

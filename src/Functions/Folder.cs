@@ -27,5 +27,36 @@ namespace talmerio.Functions
             sDir = fFile.DirectoryName.ToString();
             return sDir;
         }
+
+        //*****************************************************************************************
+        //*                                                                                       *
+        //*     GET COMMUNITY FOLDER                                                              *
+        //*                                                                                       *
+        //*     Returns the simulator's Community folder, where every package is installed        *
+        //*                                                                                       *
+        //*****************************************************************************************
+
+        public string GetCommunityFolder()
+        {
+            // A custom folder, when one is set, replaces the edition's own Community folder.
+            if (!string.IsNullOrEmpty(GlobalSettings.CustomFolder))
+            {
+                return GlobalSettings.CustomFolder;
+            }
+            return GlobalSettings.InstallFolder + (GlobalSettings.SteamEdition ? GlobalSettings.SteamFolder : GlobalSettings.WindowsFolder);
+        }
+
+        //*****************************************************************************************
+        //*                                                                                       *
+        //*     GET WEATHER FOLDER                                                                *
+        //*                                                                                       *
+        //*     Returns the simulator's weather presets folder                                    *
+        //*                                                                                       *
+        //*****************************************************************************************
+
+        public string GetWeatherFolder()
+        {
+            return GlobalSettings.SimFolder + (GlobalSettings.SteamEdition ? GlobalSettings.WeatherSteamFolder : GlobalSettings.WeatherWindowsFolder);
+        }
     }
 }

@@ -81,5 +81,10 @@ namespace talmerio.Functions
         public static string ContentId { get; set; }
         public static string ContentInstallFolder { get; set; }
         public static bool AllWeatherPresetsInstall { get; set; }
+        /// <summary>
+        /// Base address of every web service, read once from the ServiceUrl setting of the
+        /// program's config file. Without that setting the services' own address is used.
+        /// </summary>
+        public static string ServiceUrl { get; set; } = System.Configuration.ConfigurationManager.AppSettings["ServiceUrl"] ?? "https://api.example";
     }
 }

@@ -124,7 +124,7 @@ namespace talmerio.Functions
             {
                 // The credentials are appended unencoded, the same way as in the other service
                 // calls.
-                string url = "https://api.example/accuseasonwebapi/api/DropDowns/GetMonthDropDown?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId;
+                string url = GlobalSettings.ServiceUrl + "/accuseasonwebapi/api/DropDowns/GetMonthDropDown?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {
@@ -152,7 +152,7 @@ namespace talmerio.Functions
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
             try
             {
-                string url = "https://api.example/accuseasonwebapi/api/DropDowns/GetWeekDropDown?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId + "&monthfolder=" + sMonth;
+                string url = GlobalSettings.ServiceUrl + "/accuseasonwebapi/api/DropDowns/GetWeekDropDown?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId + "&monthfolder=" + sMonth;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {
@@ -183,7 +183,7 @@ namespace talmerio.Functions
             {
                 // Month and week come from GlobalSettings rather than parameters, so callers set
                 // those first.
-                string url = "https://api.example/accuseasonwebapi/api/Weekly/GetWeeklyPresets?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId + "&tone=" + GlobalSettings.TreeTone + "&density=" + GlobalSettings.TreeDensity + "&monthfolder=" + GlobalSettings.Month + "&weekfolder=" + GlobalSettings.Week;
+                string url = GlobalSettings.ServiceUrl + "/accuseasonwebapi/api/Weekly/GetWeeklyPresets?prodkey=" + GlobalSettings.ProdKey + "&email=" + GlobalSettings.Email + "&userid=" + GlobalSettings.ServerId + "&tone=" + GlobalSettings.TreeTone + "&density=" + GlobalSettings.TreeDensity + "&monthfolder=" + GlobalSettings.Month + "&weekfolder=" + GlobalSettings.Week;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {

@@ -59,7 +59,7 @@ namespace talmerio.Functions
             try
             {
                 // This call uses the separate articles service and sends ProdId, not ProductNum.
-                string url = "https://api.example/minenowebapi/api/Articles/GetArticlesUnread?email=" + GlobalSettings.Email + "&prodid=" + GlobalSettings.ProdId;
+                string url = GlobalSettings.ServiceUrl + "/minenowebapi/api/Articles/GetArticlesUnread?email=" + GlobalSettings.Email + "&prodid=" + GlobalSettings.ProdId;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {

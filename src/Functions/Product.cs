@@ -104,7 +104,7 @@ namespace talmerio.Functions
             {
                 // Uses only the constants ProductNum and BuildNum, so the request does not depend
                 // on the user.
-                string url = "https://api.example/securityapi/api/ProductValidation/GetAxisProductValidation?prodid=" + GlobalSettings.ProductNum + "&prodnum=" + GlobalSettings.BuildNum;
+                string url = GlobalSettings.ServiceUrl + "/securityapi/api/ProductValidation/GetAxisProductValidation?prodid=" + GlobalSettings.ProductNum + "&prodnum=" + GlobalSettings.BuildNum;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {
@@ -133,7 +133,7 @@ namespace talmerio.Functions
             try
             {
                 // Sends the running build so the service can answer for this install.
-                string url = "https://api.example/securityapi/api/ProductValidation/GetAxisProductUpdate?prodid=" + GlobalSettings.ProductNum + "&prodnum=" + GlobalSettings.BuildNum;
+                string url = GlobalSettings.ServiceUrl + "/securityapi/api/ProductValidation/GetAxisProductUpdate?prodid=" + GlobalSettings.ProductNum + "&prodnum=" + GlobalSettings.BuildNum;
                 string? result = await client.GetStringAsync(url);
                 if (result != null)
                 {
