@@ -18,14 +18,13 @@ namespace talmerio.Controls
         public Alert()
         {
             InitializeComponent();
-            ShowError = false;
         }
 
         public string Title { get => TxtTitle.Text; set => TxtTitle.Text = value; }
         public string Message { get => TxtMessage.Text; set => TxtMessage.Text = value; }
         public string OkButtonText { get => (string)BtnOk.Content; set => BtnOk.Content = value; }
         public string ErrorMessage { get => TxtError.Text; set => TxtError.Text = value; }
-        public string BetaCode => TxtBetaCode.Text.Trim();
+        public string BetaCode => TxtBetaCode.Text;
 
         public bool ShowOk { set => BtnOk.Visibility = Show(value); }
         public bool ShowCancel { set => BtnCancel.Visibility = Show(value); }
