@@ -86,10 +86,10 @@ namespace talmerio.Functions
             try
             {
                 // Without a name the path would be the Community folder itself.
-                fFolder = new Folder();
-                if (!string.IsNullOrEmpty(sFolder) && Directory.Exists(fFolder.GetCommunityFolder() + "\\" + sFolder))
+                string sPath = new Folder().GetCommunityFolder() + "\\" + sFolder;
+                if (!string.IsNullOrEmpty(sFolder) && Directory.Exists(sPath))
                 {
-                    Directory.Delete(fFolder.GetCommunityFolder() + "\\" + sFolder, true);
+                    Directory.Delete(sPath, true);
                 }
             }
             catch (Exception errmsg)
@@ -112,10 +112,10 @@ namespace talmerio.Functions
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
             try
             {
-                fFolder = new Folder();
-                if (File.Exists(fFolder.GetWeatherFolder() + "\\" + sTheme))
+                string sPath = new Folder().GetWeatherFolder() + "\\" + sTheme;
+                if (File.Exists(sPath))
                 {
-                    File.Delete(fFolder.GetWeatherFolder() + "\\" + sTheme);
+                    File.Delete(sPath);
                 }
             }
             catch (Exception errmsg)
