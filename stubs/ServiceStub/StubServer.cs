@@ -1,10 +1,10 @@
 // STAND-IN: not the real web services. A small HttpListener server on a loopback port that
 // answers every endpoint the program calls, computing each answer from a data folder and the
-// query. The licence check always refuses, and a preview is never reported as usable.
+// query. The licence check always refuses, and a preview is always reported expired.
 //
 // Data folder layout:
 //   products/<prodid>/<build>/         one folder a build; beta.txt in it holds a beta code
-//   products/<prodid>/demo.txt         marks the product as a preview; its text is the message
+//   products/<prodid>/demo.txt         its text is the expired preview's message
 //   weekly/<month>/<week>/<tone>/<density>/...   the files of a weekly preset
 //   content/<contentid>/<installfolder>/...      the files of an enhancement content item
 //   articles/<title>.txt               one unread article a file
@@ -103,7 +103,7 @@ namespace ServiceStub
             {
                 case "ProductValidation/GetAxisProductValidation":
                     string demo = Path.Combine(data, "products", q["prodid"] ?? "", "demo.txt");
-                    answer = new[] { new { Valid = Directory.Exists(Path.Combine(data, "products", q["prodid"] ?? "", q["prodnum"] ?? "")), Demo = File.Exists(demo), Active = !File.Exists(demo), Message = File.Exists(demo) ? File.ReadAllText(demo).Trim() : "" } };
+                    answer = new[] { new { Valid = Directory.Exists(Path.Combine(data, "products", q["prodid"] ?? "", q["prodnum"] ?? "")), Demo = true, Active = false, Message = File.Exists(demo) ? File.ReadAllText(demo).Trim() : "" } };
                     break;
                 case "ProductValidation/GetAxisProductUpdate":
                     answer = Update(q["prodid"] ?? "", q["prodnum"] ?? "", baseUrl);
