@@ -1,16 +1,9 @@
 namespace talmerio.Models
 {
     /// <summary>
-    /// A weather preset of the catalogue. ImgUrl starts with a separator and is appended to the program folder; PackageName names the package on the services.
+    /// A weather preset of the catalogue.
     /// </summary>
-    public class _Weather
+    public class _Weather : _Preset
     {
-        public int Id { get; set; }
-        public string Season { get; set; }
-        public string PresetName { get; set; }
-        public string PresetDesc { get; set; }
-        public string ImgUrl { get; set; }
-        public int ImgNum { get; set; }
-        public string PackageName { get; set; }
     }
 }
