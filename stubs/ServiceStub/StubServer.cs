@@ -112,7 +112,7 @@ namespace ServiceStub
                     answer = new[] { new { Valid = false } };
                     break;
                 case "ContentUpdates/GetContentUpdates":
-                    answer = Folders("content").Select(id => new { ContentId = id, ContentName = Folders("content/" + id).FirstOrDefault(), InstallFolder = Folders("content/" + id).FirstOrDefault() });
+                    answer = from id in Folders("content") let install = Folders("content/" + id).FirstOrDefault() select new { ContentId = id, ContentName = install, InstallFolder = install };
                     break;
                 case "ContentUpdates/GetContentFiles":
                     string folder = "content/" + q["contentid"] + "/" + Folders("content/" + q["contentid"]).FirstOrDefault();
