@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using talmerio.Functions;
 using Xunit;
@@ -64,8 +65,12 @@ namespace talmerio.Tests
         public void TheScheduledTaskFailsHereAndTheFailureIsLogged()
         {
             new Schedule().ScheduleTask();
+            new Schedule().DeleteScheduleTask();
 
-            Assert.NotEmpty(Directory.GetFiles(Path.Combine(AppFolder, "log")));
+            // The two failures fall in one second and share its log file: neither may be lost.
+            string log = string.Concat(Directory.GetFiles(Path.Combine(AppFolder, "log")).Select(File.ReadAllText));
+            Assert.Contains("FUNCTION:\t ScheduleTask", log);
+            Assert.Contains("FUNCTION:\t DeleteScheduleTask", log);
         }
     }
 }

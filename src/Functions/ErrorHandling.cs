@@ -5,7 +5,8 @@ using System.Threading;
 namespace talmerio.Functions
 {
     /// <summary>
-    /// Writes each error to its own text file under the log folder beside the executable.
+    /// Writes each error to a text file named by its second under the log folder beside the
+    /// executable.
     /// </summary>
     public class ErrorHandling
     {
@@ -54,12 +55,13 @@ namespace talmerio.Functions
                 {
                     Directory.CreateDirectory(GetFolder() + "\\log");
                 }
-                // The name is landscapes_yyyyMMdd_HHmmss.txt. For example 5 Mar 2025 09:07:03
-                // gives landscapes_20250305_090703.txt. Two errors in the same second give the
-                // same name, and StreamWriter overwrites the earlier file.
-                sWriter = new StreamWriter(GetFolder() + "\\log\\landscapes" + "_" + DateTime.Now.Year.ToString() + ConvertString(DateTime.Now.Month.ToString()) + ConvertString(DateTime.Now.Day.ToString()) + "_" + ConvertString(DateTime.Now.Hour.ToString()) + ConvertString(DateTime.Now.Minute.ToString()) + ConvertString(DateTime.Now.Second.ToString()) + ".txt");
+                // The name is landscapes_yyyyMMdd_HHmmss.txt, from one reading of the clock. For
+                // example 5 Mar 2025 09:07:03 gives landscapes_20250305_090703.txt. Two errors in
+                // the same second share the name, and the second is appended after the first.
+                DateTime dNow = DateTime.Now;
+                sWriter = new StreamWriter(GetFolder() + "\\log\\landscapes" + "_" + dNow.Year.ToString() + ConvertString(dNow.Month.ToString()) + ConvertString(dNow.Day.ToString()) + "_" + ConvertString(dNow.Hour.ToString()) + ConvertString(dNow.Minute.ToString()) + ConvertString(dNow.Second.ToString()) + ".txt", true);
                 sWriter.WriteLine("TELRETIA - ACCUSEASON ADVANCED EDITION - LOG ALERT");
-                sWriter.WriteLine("DATE OF LOG: " + DateTime.Now.ToLongDateString() + " - " + DateTime.Now.ToLongTimeString());
+                sWriter.WriteLine("DATE OF LOG: " + dNow.ToLongDateString() + " - " + dNow.ToLongTimeString());
                 sWriter.WriteLine("-----------------------------------------------------------------------------------------");
                 sWriter.WriteLine(sErr);
                 // Close is skipped if a write throws, so the file handle stays open until
