@@ -77,7 +77,7 @@ namespace talmerio
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
             Process proc = Process.GetCurrentProcess();
             // More than one process with this name means another copy is already running.
-            if (Process.GetProcessesByName(proc.ProcessName, proc.MachineName).Length > 1) { this.Close(); }
+            if (Process.GetProcessesByName(proc.ProcessName, proc.MachineName).Length > 1) { this.Close(); return; }
             //  Close if already running.
             GlobalSettings.NavBar = "H";
             GlobalSettings.NavPreset = "FA";
@@ -187,8 +187,8 @@ namespace talmerio
                             if (GlobalSettings.AutoUpdate)
                             {
                                 // When AutoUpdate is on, automation runs only if no newer build
-                                // was reported. A reported update leaves its download alert in the
-                                // overlay instead.
+                                // was reported. A reported update shows the window with its
+                                // download alert in the overlay instead.
                                 if (await CheckUpdate() == false)
                                 {
                                     if (GlobalSettings.AutomationOn)
@@ -200,6 +200,10 @@ namespace talmerio
                                         this.Visibility = Visibility.Visible;
                                     }
                                 }                               
+                                else
+                                {
+                                    this.Visibility = Visibility.Visible;
+                                }
                             }
                             else
                             {
