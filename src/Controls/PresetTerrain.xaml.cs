@@ -362,7 +362,7 @@ namespace talmerio.Controls
 
         /// <summary>
         /// Builds a pager for the given page total, hooks its five page events to the handlers
-        /// above and adds it to the pager canvas.
+        /// above and puts it in the pager canvas in place of the old one.
         /// </summary>
         private void InitPager(int _Count)
         {
@@ -377,6 +377,7 @@ namespace talmerio.Controls
                 CPager.GoPage3 += CPager_GoPage3;
                 CPager.GoPage4 += CPager_GoPage4;
                 CPager.LoadData(_Count);
+                pager.Children.Clear();
                 pager.Children.Add(CPager);
             }
             catch (Exception ex)

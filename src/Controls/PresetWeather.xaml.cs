@@ -446,7 +446,7 @@ namespace talmerio.Controls
 		#region functions
 		/// <summary>
 		/// Builds a pager for the given page count, wires its five page events to ShowWeather
-		/// ranges and places it in the pager canvas.
+		/// ranges and places it in the pager canvas in place of the old one.
 		/// </summary>
 		private void InitPager(Int32 _Count)
 		{
@@ -465,6 +465,7 @@ namespace talmerio.Controls
 				CPager.LoadData(_Count);
 
 
+				pager.Children.Clear();
 				pager.Children.Add(CPager);
 			}
 			catch (Exception ex)
