@@ -126,9 +126,10 @@ namespace talmerio.Functions
                     enhdata = JsonConvert.DeserializeObject<List<Models._Enhancements>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
-                // Any network, HTTP status or JSON fault is swallowed here and not logged.
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Enhancements.cs", "WebApiEnhancementContent", errmsg.ToString());
                 enhdata = null;
             }
             return enhdata;
@@ -156,8 +157,10 @@ namespace talmerio.Functions
                     enhfiledata = JsonConvert.DeserializeObject<List<Models._EnhancementFiies>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Enhancements.cs", "WebApiEnhancementContentFiles", errmsg.ToString());
                 enhfiledata = null;
             }
             return enhfiledata;

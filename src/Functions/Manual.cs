@@ -33,8 +33,8 @@ namespace talmerio.Functions
             Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("en-US");
             try
             {
-                // On failure the inner call returns null, so callers can receive null here with
-                // nothing logged.
+                // On failure the inner call logs the fault and returns null, so callers can
+                // receive null here.
                 monthdata = await WebApiMonths();
             }
             catch (Exception errmsg)
@@ -131,9 +131,10 @@ namespace talmerio.Functions
                     monthdata = JsonConvert.DeserializeObject<List<Models._Months>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
-                // Failures are not logged here. The null result is the only sign of an error.
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Manual.cs", "WebApiMonths", errmsg.ToString());
                 monthdata = null;
             }
             return monthdata;
@@ -159,8 +160,10 @@ namespace talmerio.Functions
                     weekdata = JsonConvert.DeserializeObject<List<Models._Weeks>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Manual.cs", "WebApiWeeks", errmsg.ToString());
                 // A failure here clears the shared week list for every instance, not just this
                 // caller.
                 weekdata = null;
@@ -190,8 +193,10 @@ namespace talmerio.Functions
                     weeklydata = JsonConvert.DeserializeObject<List<Models._Weekly>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Manual.cs", "WebApiWeeklyFiles", errmsg.ToString());
                 weeklydata = null;
             }
             return weeklydata;

@@ -66,9 +66,10 @@ namespace talmerio.Functions
                     articledata = JsonConvert.DeserializeObject<List<Models._ArticlesUnread>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
-                // Errors are swallowed and not logged, so a bad connection shows only as null.
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Messages.cs", "WebApiUnreadArticles", errmsg.ToString());
                 articledata = null;
             }
             return articledata;

@@ -140,8 +140,10 @@ namespace talmerio.Functions
                     updatedata = JsonConvert.DeserializeObject<List<Models._Update>>(result);
                 }
             }
-            catch
+            catch (Exception errmsg)
             {
+                eErrorHandling = new ErrorHandling();
+                eErrorHandling.ErrorMessage("Product.cs", "WebApiUpdateStatus", errmsg.ToString());
                 // Failures leave updatedata null, so CheckUpdates returns null too.
                 updatedata = null;
             }
