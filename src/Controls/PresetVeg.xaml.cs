@@ -291,19 +291,17 @@ namespace talmerio.Controls
         }
 
         /// <summary>
-        /// The handler is copied to a local first, so an unsubscribe between the null check and the
-        /// call cannot cause a null invocation.
+        /// The null-conditional call reads the handler once, so an unsubscribe between the check
+        /// and the call cannot cause a null invocation.
         /// </summary>
         protected virtual void OnGoApply(EventArgs e)
         {
-            EventHandler handler = GoApply;
-            handler?.Invoke(this, e);
+            GoApply?.Invoke(this, e);
         }
 
         protected virtual void OnGoRemove(EventArgs e)
         {
-            EventHandler handler = GoRemove;
-            handler?.Invoke(this, e);
+            GoRemove?.Invoke(this, e);
         }
 
         /// <summary>
@@ -430,8 +428,8 @@ namespace talmerio.Controls
                 // into vegdata so paging works without reopening it.
                 using (var db = new LiteDatabase(GetFolder() + "\\talmerio.db"))
                 {
-                    var _cvegetation = db.GetCollection<_Vegetation>("vegetation", BsonAutoId.ObjectId);
-                    vegdata = _cvegetation
+                    var col = db.GetCollection<_Vegetation>("vegetation", BsonAutoId.ObjectId);
+                    vegdata = col
                                 .Query()
                                 .Where(x => x.Season == GlobalSettings.NavPreset)
                                 .ToList();
@@ -467,48 +465,48 @@ namespace talmerio.Controls
                 // ImgNum falls in iStart..iEnd. For example the pager's third page passes 9..12,
                 // and a season whose presets are numbered 1..6 gives an empty third page even
                 // though GetData counted records.
-                IEnumerable<_Vegetation> _sveg = vegdata.Where(d => d.ImgNum >= iStart && d.ImgNum <= iEnd);
+                IEnumerable<_Vegetation> data = vegdata.Where(d => d.ImgNum >= iStart && d.ImgNum <= iEnd);
                 iCount = 0;
 
                 // At most four slots exist; a fifth match in the range still increments iCount but
                 // fills nothing, and the order within a page is the order of vegdata.
-                foreach (_Vegetation _veg in _sveg)
+                foreach (_Vegetation item in data)
                 {
                     if (iCount == 0)
                     {
                         // The slot ids are read later by the apply handlers. A slot left empty
                         // keeps the id from an earlier page or season, but its apply button is
                         // hidden, so it cannot be clicked.
-                        sId0 = _veg.Id.ToString();
-                        TxtPreset0.Text = _veg.PresetName;
-                        TxtPresetDesc0.Text = _veg.PresetDesc;
+                        sId0 = item.Id.ToString();
+                        TxtPreset0.Text = item.PresetName;
+                        TxtPresetDesc0.Text = item.PresetDesc;
                         // ImgUrl is appended directly to the folder path, so it must begin with a
                         // path separator for the Uri to point inside the install folder.
-                        Img0.Source = new BitmapImage(new Uri(GetFolder() + _veg.ImgUrl));
+                        Img0.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
                         BtnApply0.Visibility = Visibility.Visible;
                     }
                     if (iCount == 1)
                     {
-                        sId1 = _veg.Id.ToString();
-                        TxtPreset1.Text = _veg.PresetName;
-                        TxtPresetDesc1.Text = _veg.PresetDesc;
-                        Img1.Source = new BitmapImage(new Uri(GetFolder() + _veg.ImgUrl));
+                        sId1 = item.Id.ToString();
+                        TxtPreset1.Text = item.PresetName;
+                        TxtPresetDesc1.Text = item.PresetDesc;
+                        Img1.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
                         BtnApply1.Visibility = Visibility.Visible;
                     }
                     if (iCount == 2)
                     {
-                        sId2 = _veg.Id.ToString();
-                        TxtPreset2.Text = _veg.PresetName;
-                        TxtPresetDesc2.Text = _veg.PresetDesc;
-                        Img2.Source = new BitmapImage(new Uri(GetFolder() + _veg.ImgUrl));
+                        sId2 = item.Id.ToString();
+                        TxtPreset2.Text = item.PresetName;
+                        TxtPresetDesc2.Text = item.PresetDesc;
+                        Img2.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
                         BtnApply2.Visibility = Visibility.Visible;
                     }
                     if (iCount == 3)
                     {
-                        sId3 = _veg.Id.ToString();
-                        TxtPreset3.Text = _veg.PresetName;
-                        TxtPresetDesc3.Text = _veg.PresetDesc;
-                        Img3.Source = new BitmapImage(new Uri(GetFolder() + _veg.ImgUrl));
+                        sId3 = item.Id.ToString();
+                        TxtPreset3.Text = item.PresetName;
+                        TxtPresetDesc3.Text = item.PresetDesc;
+                        Img3.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
                         BtnApply3.Visibility = Visibility.Visible;
                     }
 
