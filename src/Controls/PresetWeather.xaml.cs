@@ -570,7 +570,7 @@ namespace talmerio.Controls
                 // Slots are chosen by each preset's stored ImgNum, not by its position in the
                 // list, so a page shows only presets numbered within iStart..iEnd. Gaps in the
                 // numbering leave trailing slots empty.
-                IEnumerable<_Weather> learn = weatherdata.Where(d => d.ImgNum >= iStart 
+                IEnumerable<_Weather> data = weatherdata.Where(d => d.ImgNum >= iStart 
                                                                   && d.ImgNum <= iEnd);
                 
                 // Reset per page so the slot index starts at 0 for each call.
@@ -578,7 +578,7 @@ namespace talmerio.Controls
 
                 // The first matching preset fills slot 0, the next slot 1, and so on. Any match
                 // beyond the fourth is counted but not shown.
-                foreach (var z in learn)
+                foreach (var item in data)
 				{
 
 					if (iCount == 0)
@@ -586,40 +586,40 @@ namespace talmerio.Controls
 
 						// The slot's id is kept so the matching apply button can hand it to
 						// GlobalSettings.ThemeId.
-						sId0 = z.Id.ToString();
-						TxtPreset0.Text = z.PresetName;
-						TxtPresetDesc0.Text = z.PresetDesc;
+						sId0 = item.Id.ToString();
+						TxtPreset0.Text = item.PresetName;
+						TxtPresetDesc0.Text = item.PresetDesc;
 						// ImgUrl is appended directly to the install folder, so it is expected to
 						// begin with a path separator.
-						Img0.Source = new BitmapImage(new Uri(GetFolder() + z.ImgUrl));
+						Img0.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
 						BtnApply0.Visibility = Visibility.Visible;
 					}
 
 					if (iCount == 1)
 					{
 
-						sId1 = z.Id.ToString();
-						TxtPreset1.Text = z.PresetName;
-						TxtPresetDesc1.Text = z.PresetDesc;
-						Img1.Source = new BitmapImage(new Uri(GetFolder() + z.ImgUrl));
+						sId1 = item.Id.ToString();
+						TxtPreset1.Text = item.PresetName;
+						TxtPresetDesc1.Text = item.PresetDesc;
+						Img1.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
 						BtnApply1.Visibility = Visibility.Visible;
 					}
 
 					if (iCount == 2)
 					{
-						sId2 = z.Id.ToString();
-						TxtPreset2.Text = z.PresetName;
-						TxtPresetDesc2.Text = z.PresetDesc;
-						Img2.Source = new BitmapImage(new Uri(GetFolder() + z.ImgUrl));
+						sId2 = item.Id.ToString();
+						TxtPreset2.Text = item.PresetName;
+						TxtPresetDesc2.Text = item.PresetDesc;
+						Img2.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
 						BtnApply2.Visibility = Visibility.Visible;
 					}
 
 					if (iCount == 3)
 					{
-						sId3 = z.Id.ToString();
-						TxtPreset3.Text = z.PresetName;
-						TxtPresetDesc3.Text = z.PresetDesc;
-						Img3.Source = new BitmapImage(new Uri(GetFolder() + z.ImgUrl));
+						sId3 = item.Id.ToString();
+						TxtPreset3.Text = item.PresetName;
+						TxtPresetDesc3.Text = item.PresetDesc;
+						Img3.Source = new BitmapImage(new Uri(GetFolder() + item.ImgUrl));
 						BtnApply3.Visibility = Visibility.Visible;
 					}
 					
