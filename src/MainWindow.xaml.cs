@@ -40,7 +40,7 @@ namespace talmerio
         private PresetVeg CPresetVeg;
         private PresetTerrain CPresetTerrain;
         private PresetWeather CPresetWeather;
-        private Enhancement CEnhancment;
+        private Enhancement CEnhancement;
         private Controls.Settings CSettings;
         private Controls.Options COptions;
         private Content CContent;
@@ -634,8 +634,7 @@ namespace talmerio
                 // With nothing recorded, the same "removed" alert is still shown.
                 if (wxtheme != null && !string.IsNullOrEmpty(wxtheme.ThemeName))
                 {
-                    string RemoveTheme = wxtheme.ThemeName;
-                    rRemove.RemoveWeatherThemeFile(RemoveTheme);
+                    rRemove.RemoveWeatherThemeFile(wxtheme.ThemeName);
 
                     var data = wxcolthemes.Find(x => x.Id == 1).FirstOrDefault();
                     data.ThemeName = null;
@@ -684,13 +683,13 @@ namespace talmerio
         }
 
 
-        private void CEnhancment_GoInstall(object sender, EventArgs e)
+        private void CEnhancement_GoInstall(object sender, EventArgs e)
         {
             InitDownloader();
             CDownload.DownloadEnhancedContent();           
         }
 
-        private void CEnhancment_GoRemove(object sender, EventArgs e)
+        private void CEnhancement_GoRemove(object sender, EventArgs e)
         {
             rRemove = new Remove();           
             // Enhanced content is removed from the folder currently held in
@@ -1135,12 +1134,12 @@ namespace talmerio
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
             try
             {
-                CEnhancment = new Enhancement();
-                CEnhancment.Margin = new Thickness(0, 0, 0, 0);
-                CEnhancment.LoadData();
-                CEnhancment.GoInstall += new EventHandler(CEnhancment_GoInstall);
-                CEnhancment.GoRemove += new EventHandler(CEnhancment_GoRemove);
-                apps.Children.Add(CEnhancment);
+                CEnhancement = new Enhancement();
+                CEnhancement.Margin = new Thickness(0, 0, 0, 0);
+                CEnhancement.LoadData();
+                CEnhancement.GoInstall += new EventHandler(CEnhancement_GoInstall);
+                CEnhancement.GoRemove += new EventHandler(CEnhancement_GoRemove);
+                apps.Children.Add(CEnhancement);
             }
             catch (Exception Ex) { eErrorHandling = new ErrorHandling(); eErrorHandling.ErrorMessage("MainWindow.xaml.cs", "InitEnhancement", Ex.ToString()); }
         }
@@ -1319,7 +1318,7 @@ namespace talmerio
                 apps.Children.Remove(CPresetWeather); 
             } catch { }
             try { 
-                apps.Children.Remove(CEnhancment); 
+                apps.Children.Remove(CEnhancement); 
             } catch { }
             try { 
                 apps.Children.Remove(CContent); 
