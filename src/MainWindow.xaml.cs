@@ -1410,9 +1410,7 @@ namespace talmerio
                     {
                         if (!string.IsNullOrEmpty(data.UpgradeBuild))
                         {
-                            // This literal is repeated in the message below. Both must change
-                            // together with each release.
-                            if (data.UpgradeBuild != "7.4.2025.0714")
+                            if (data.UpgradeBuild != GlobalSettings.BuildNum)
                             {
                                 bUpdate = true;
                                 GlobalSettings.DownloadUrl = data.DownloadUrl;
@@ -1420,7 +1418,7 @@ namespace talmerio
                                 GlobalSettings.BetaCode = data.BetaCode;
                                 InitAlert();
                                 CAlert.Title = "NEW UPDATE AVAILABLE";
-                                CAlert.Message = "There is a new update available for this product.\n\nThe current version you have installed is: 7.4.2025.0714.\nThe new version is: " + data.UpgradeBuild + "\n\nClick the download button to download the latest update.";
+                                CAlert.Message = "There is a new update available for this product.\n\nThe current version you have installed is: " + GlobalSettings.BuildNum + ".\nThe new version is: " + data.UpgradeBuild + "\n\nClick the download button to download the latest update.";
                                 CAlert.ShowCancel = false;
                                 CAlert.ShowDownload = true;
                                 CAlert.ShowOk = true;

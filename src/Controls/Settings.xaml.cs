@@ -280,9 +280,7 @@ namespace talmerio.Controls
                 ChkCustom.IsChecked = false;
                 ChkAutoUpdates.IsChecked = false;
                 lblCustomFolder.Text = "";
-                // The build number is fixed here and is not read from the assembly, so it must be
-                // changed by hand for each release.
-                TxtActuBuildNum.Text = "7.4.2025.0714";
+                TxtActuBuildNum.Text = Functions.GlobalSettings.BuildNum;
             }
             catch (Exception ex)
             {
