@@ -440,7 +440,7 @@ namespace talmerio.Controls
                 }
                 // Four cards per page, rounded up: 9 records give ceil(9 / 4.0) = 3 pages, 8 give
                 // 2, and 0 give 0.
-                iPageTotal = (Convert.ToInt32(Math.Ceiling(Convert.ToDouble(iRecCount) / 4)));
+                iPageTotal = Convert.ToInt32(Math.Ceiling(Convert.ToDouble(iRecCount) / 4));
                 // The pager is built after the count is known, because its LoadData takes the page
                 // total.
                 InitPager(iPageTotal);

@@ -90,9 +90,9 @@ namespace talmerio.Controls
             {
                 SetOptions(false, true);
 
-                Functions.GlobalSettings.SimFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData); ;
+                Functions.GlobalSettings.SimFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 
-                Functions.GlobalSettings.InstallFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData); ;
+                Functions.GlobalSettings.InstallFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
             }
             SetSettings();
         }
@@ -105,9 +105,9 @@ namespace talmerio.Controls
             {
                 SetOptions(false, true);
 
-                Functions.GlobalSettings.SimFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData); ;
+                Functions.GlobalSettings.SimFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
 
-                Functions.GlobalSettings.InstallFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData); ;
+                Functions.GlobalSettings.InstallFolder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData);
                 lblCustomFolder.Text = "";
             }
             else

@@ -24,7 +24,7 @@ namespace talmerio.Functions
             // Takes the folder of the running executable, not the working directory, so a shortcut
             // that starts elsewhere still finds the app files.
             fFile = new FileInfo(Application.ExecutablePath);
-            sDir = fFile.DirectoryName.ToString();
+            sDir = fFile.DirectoryName;
             return sDir;
         }
 

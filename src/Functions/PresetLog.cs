@@ -98,8 +98,7 @@ namespace talmerio.Functions
                 {
                     var col = db.GetCollection<Models._PresetLog>("presetlog", BsonAutoId.ObjectId);
                     // Returns every row, even though writes only touch Id 1.
-                    var v = col.Query().ToList();
-                    presetlog = v;
+                    presetlog = col.Query().ToList();
                 }
             }
             catch (Exception errmsg)
